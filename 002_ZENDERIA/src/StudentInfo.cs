@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class StudentInfo
+{
+    public static string Name = "";
+    public static string Num = "";
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+namespace ZENDERIA
+{
+    public enum EyeType
+    {
+        LeftEye,
+        RightEye,
+    }
+}

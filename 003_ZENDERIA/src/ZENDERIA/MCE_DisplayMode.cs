@@ -1,0 +1,12 @@
+using UnityEngine;
+
+namespace ZENDERIA
+{
+    public enum MCE_DisplayMode
+    {
+        Normal,
+        ActiveStereo,
+        PassiveStereo,
+    }
+
+}

@@ -1,0 +1,7 @@
+namespace ZENDERIA.NetworkSimulate
+{
+    public interface IDelayGenerator
+    {
+        float GetDelay();
+    }
+}

@@ -1,0 +1,7 @@
+namespace ZENDERIA.VirtualInput
+{
+    public interface IInputAnalyser
+    {
+        void Update(float deltaTime);
+    }
+}

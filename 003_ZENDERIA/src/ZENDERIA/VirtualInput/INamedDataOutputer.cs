@@ -1,0 +1,7 @@
+namespace ZENDERIA.VirtualInput
+{
+    public interface INamedDataOutputer<T>
+    {
+        T[] GetDatas(string name);
+    }
+}
