@@ -157,7 +157,7 @@ public class GameController : SynchronizeBehavior
             UnityEngine.Debug.LogError("No Directory: " + path);
             return;
         }
-        Process.Start("explorer.exe", path);
+        Process.Start("explorer.exe", "\"" + path + "\"");
     }
 
 

@@ -1,4 +1,5 @@
 using ZENDERIA;
+using VirtualInput = ZENDERIA.VirtualInput;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -4,12 +4,14 @@ using System;
 namespace ZENDERIA{
 	namespace VirtualInput{	
 
-		public class ButtonGroup : IInputAnalyser{
+		public partial class ButtonGroup : IInputAnalyser{
 		    public enum State{
 		        Idle = 0,
 		        Down,
 		        Up,
-		        Hold
+		        Hold,
+		        PRESSED = Down,
+		        REALESED = Up
 		    }
 
 			public ButtonGroup(INamedDataOutputer<float> _dataOuter){

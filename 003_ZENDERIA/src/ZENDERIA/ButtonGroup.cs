@@ -8,13 +8,14 @@ namespace ZENDERIA
         /// Input from the device's "button" channel. There is no managed state to release on
         /// dispose.
         /// </summary>
-        public class ButtonGroup : InputGroup<ButtonState>, IDisposable
+        public partial class ButtonGroup : InputGroup<ButtonState>, IDisposable
         {
             private const int MAX_BUTTON = 8;
 
             public ButtonGroup(DeviceReceiver device)
                 : base(ZenderiaCSharpe.ButtonInputName, device)
             {
+                m_dataOuter = device;
             }
 
             #region IDisposable Support

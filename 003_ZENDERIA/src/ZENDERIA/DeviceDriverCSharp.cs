@@ -222,10 +222,10 @@ namespace ZENDERIA{
 
 		}
 
-		public class DeviceDriverRemote : INamedDataOutputer<float>{
+		public partial class DeviceDriverRemote : INamedDataOutputer<float>{
 
 			public void Update(byte[] data){
-				ByteStream bs = new ByteStream(data , data.Length , (int)data.Length);
+				ByteStream bs = new ByteStream(data , data.Length , (int)data.Length , 0);
 				while(bs.readLeft > 0){
 					string inputName = bs.ReadString();
 					int change_channel = bs.ReadInt32();
@@ -267,7 +267,7 @@ namespace ZENDERIA{
 				}
 			}	
 
-			public float[] GetDatas(string name){
+			public override float[] GetDatas(string name){
 				if(m_datasDic.ContainsKey(name))
 					return m_datasDic[name];
 				return null;

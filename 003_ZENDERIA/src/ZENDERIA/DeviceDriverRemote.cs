@@ -5,7 +5,7 @@ namespace ZENDERIA
         /// <summary>
         /// Forwards every DeviceReceiver call to the native zenderiaPInvoke library.
         /// </summary>
-        public class DeviceDriverRemote : DeviceReceiver
+        public partial class DeviceDriverRemote : DeviceReceiver
         {
             public override void Init()
             {

@@ -2,7 +2,7 @@ using UnityEngine;
 
 namespace ZENDERIA{
     namespace VirtualInput{
-        public class JoyStickGroup : IInputAnalyser{
+        public partial class JoyStickGroup : IInputAnalyser{
 
 			public JoyStickGroup(INamedDataOutputer<float> _dataOuter){
 				m_dataOuter = _dataOuter;

@@ -8,13 +8,14 @@ namespace ZENDERIA
         /// Input from the device's "joystick" channel. There is no managed state to release on
         /// dispose.
         /// </summary>
-        public class JoyStickGroup : InputGroup<JoyStickState>, IDisposable
+        public partial class JoyStickGroup : InputGroup<JoyStickState>, IDisposable
         {
             private const int MAX_STICKS = 8;
 
             public JoyStickGroup(DeviceReceiver device)
                 : base(ZenderiaCSharpe.JoystickInputName, device)
             {
+                m_dataOuter = device;
             }
 
             #region IDisposable Support

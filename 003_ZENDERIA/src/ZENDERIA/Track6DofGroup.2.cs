@@ -3,7 +3,7 @@ using UnityEngine;
 namespace ZENDERIA{
     namespace VirtualInput{
 
-		public class Track6DofGroup : IInputAnalyser{
+		public partial class Track6DofGroup : IInputAnalyser{
 			
 
 		    public Track6DofGroup(INamedDataOutputer<float> _dataOuter){

@@ -7,11 +7,12 @@ namespace ZENDERIA
         /// <summary>
         /// Input from the "6dof_tracker" channel. There is no managed state to release on dispose.
         /// </summary>
-        public class Track6DofGroup : InputGroup<Track6DofState>, IDisposable
+        public partial class Track6DofGroup : InputGroup<Track6DofState>, IDisposable
         {
             public Track6DofGroup(DeviceReceiver device)
                 : base(ZenderiaCSharpe.Tracker6Dof, device)
             {
+                m_dataOuter = device;
             }
 
             #region IDisposable Support
