@@ -33,8 +33,6 @@ namespace UnityEngine
         public override int GetHashCode() { return m_id; }
         public override string ToString() { return name + " (" + GetType().Name + ")"; }
 
-        public static T Instantiate<T>(T original) where T : Object { return Instantiate(original, null, false); }
-
         /// <summary>
         /// Copies the object's whole hierarchy. The serialized fields (public or [SerializeField])
         /// of each component are copied, and references into the copied hierarchy are pointed at
@@ -212,8 +210,7 @@ namespace UnityEngine
     public class Behaviour : Component
     {
         internal bool m_awoken, m_started;
-        public bool enabled { get; set; } = true;
-        public bool isActiveAndEnabled { get { return enabled && !m_destroyed && gameObject.activeInHierarchy; } }
+        public bool isActiveAndEnabled { get { return !m_destroyed && gameObject.activeInHierarchy; } }
     }
 
     public class MonoBehaviour : Behaviour

@@ -94,7 +94,7 @@ namespace UnityEngine
         public void SetFloat(string name, float value) { m_values[name] = value; }
         public float GetFloat(string name) { object v; return m_values.TryGetValue(name, out v) ? (float)v : 0; }
         public void SetColor(string name, Color value) { m_values[name] = value; }
-        public Color GetColor(string name) { object v; return m_values.TryGetValue(name, out v) ? (Color)v : Color.white; }
+        public Color GetColor(string name) { object v; return m_values.TryGetValue(name, out v) ? (Color)v : new Color(1, 1, 1); }
     }
 
     public class Camera : Behaviour
