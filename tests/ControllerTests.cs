@@ -5,11 +5,6 @@ using ZENDERIA;
 
 public class ControllerTests
 {
-    static void near(Vector3 expected, Vector3 actual)
-    {
-        Assert.True((expected - actual).magnitude < 1e-3f, expected + " != " + actual);
-    }
-
     static Material material(Exam exam, string path)
     {
         return exam.scene.controller.transform.Find(path).GetComponent<Renderer>().material;
@@ -23,10 +18,10 @@ public class ControllerTests
             var t = exam.scene.controller.transform;
             var ray = t.Find("Controller/RAY").GetComponent<LineRenderer>();
             Application.RunFrames(1);
-            near(new Vector3(1, 2, 3), t.position);
-            near(Vector3.right, t.forward);
+            Exam.Near(new Vector3(1, 2, 3), t.position);
+            Exam.Near(Vector3.right, t.forward);
             Assert.Equal(Color.green, ray.material.color);
-            near(new Vector3(1001, 2, 3), ray.GetPosition(1));
+            Exam.Near(new Vector3(1001, 2, 3), ray.GetPosition(1));
             Application.RunFrames(1);
             Assert.Equal(Color.green, material(exam, "Controller/Model/trigger").color);
             Assert.Equal(Color.green, material(exam, "Controller/Model/menu").color);
@@ -35,8 +30,8 @@ public class ControllerTests
             Assert.Equal(Color.black, material(exam, "Controller/Model/menu").color);
             Application.RunFrames(1);
             Assert.Equal(Color.cyan, ray.material.color);
-            near(new Vector3(-3, 1, 0), ray.GetPosition(0));
-            near(new Vector3(-3, 1, 4.95f), ray.GetPosition(1));
+            Exam.Near(new Vector3(-3, 1, 0), ray.GetPosition(0));
+            Exam.Near(new Vector3(-3, 1, 4.95f), ray.GetPosition(1));
         }
     }
 
@@ -48,12 +43,12 @@ public class ControllerTests
             var t = exam.scene.controller.transform;
             var indicator = t.Find("Controller/Indicator").gameObject;
             Application.RunFrames(1);
-            near(new Vector3(Mathf.Sin(2 * Mathf.Deg2Rad), 0, Mathf.Cos(2 * Mathf.Deg2Rad)), t.forward);
+            Exam.Near(new Vector3(Mathf.Sin(2 * Mathf.Deg2Rad), 0, Mathf.Cos(2 * Mathf.Deg2Rad)), t.forward);
             Assert.True(indicator.activeSelf);
-            near(Quaternion.Euler(-90, 90, 180) * Vector3.forward, indicator.transform.localRotation * Vector3.forward);
+            Exam.Near(Quaternion.Euler(-90, 90, 180) * Vector3.forward, indicator.transform.localRotation * Vector3.forward);
             Application.RunFrames(1);
             Assert.False(indicator.activeSelf);
-            near(new Vector3(Mathf.Sin(2 * Mathf.Deg2Rad), 0, Mathf.Cos(2 * Mathf.Deg2Rad)), t.forward);
+            Exam.Near(new Vector3(Mathf.Sin(2 * Mathf.Deg2Rad), 0, Mathf.Cos(2 * Mathf.Deg2Rad)), t.forward);
         }
     }
 
@@ -76,8 +71,8 @@ public class ControllerTests
             var m = exam.scene.memory;
             Assert.Equal("A", m.targetObj.name);
             Assert.Same(exam.Question(1).gameObject, m.targetObj.transform.parent.parent.gameObject);
-            near(new Vector3(-3, 1, 4.95f), m.hitPoint);
-            near(new Vector3(0, 0, -1), m.hitNormal);
+            Exam.Near(new Vector3(-3, 1, 4.95f), m.hitPoint);
+            Exam.Near(new Vector3(0, 0, -1), m.hitNormal);
             Assert.Equal(4.95f, m.distance, 3);
         }
     }
@@ -102,12 +97,8 @@ public class ControllerTests
     [Fact]
     public void MC_Event_ReportsAMissingController()
     {
-        var errors = new List<string>();
-        Application.LogCallback log = (text, trace, type) => errors.Add(text);
-        Application.logMessageReceived += log;
         var go = new GameObject("target");
-        go.AddComponent<MC_Event>();
-        Application.logMessageReceived -= log;
+        var errors = Exam.Errors(() => go.AddComponent<MC_Event>());
         Object.Destroy(go);
         Assert.Equal("虚拟控制器名字不是\"MC_Controller\"", errors[0]);
     }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 
@@ -32,6 +33,22 @@ public sealed class Exam : IDisposable
     public static string Click(float x, float y)
     {
         return string.Format("6dof_tracker {0} {1} 0 0 0 0 1|button 1|button 0|", x, y);
+    }
+
+    public static void Near(Vector3 expected, Vector3 actual)
+    {
+        Xunit.Assert.True((expected - actual).magnitude < 1e-3f, expected + " != " + actual);
+    }
+
+    /// <summary>The warnings and errors that run logs.</summary>
+    public static List<string> Errors(Action run)
+    {
+        var errors = new List<string>();
+        Application.LogCallback log = (text, trace, type) => { if (type != LogType.Log) errors.Add(text); };
+        Application.logMessageReceived += log;
+        try { run(); }
+        finally { Application.logMessageReceived -= log; }
+        return errors;
     }
 
     public Transform Question(int i) { return scene.content.GetChild(i); }

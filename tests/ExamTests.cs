@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
@@ -131,12 +130,7 @@ public class ExamRunTests
         string script = Exam.Click(-3, 1) + Next + Exam.Click(-1, 1) + Next + Exam.Click(-3, 1) + GoOn;
         using (var exam = new Exam(script + Exam.Click(-1, -1) + Exam.Click(1, -1) + Next))
         {
-            var errors = new List<string>();
-            Application.LogCallback log = (text, trace, type) => { if (type != LogType.Log) errors.Add(text); };
-            Application.logMessageReceived += log;
-            Assert.Equal(24, Application.RunFrames(1000));
-            Application.logMessageReceived -= log;
-            Assert.Empty(errors);
+            Assert.Empty(Exam.Errors(() => Assert.Equal(24, Application.RunFrames(1000))));
 
             var g = exam.scene.game;
             Assert.False(g.TestPanel.activeSelf);
@@ -158,11 +152,7 @@ public class ExamRunTests
     [Fact]
     public void OpenDirectory_ReportsAMissingFolder()
     {
-        var errors = new List<string>();
-        Application.LogCallback log = (text, trace, type) => errors.Add(text);
-        Application.logMessageReceived += log;
-        GameController.OpenDirectory(Path.Combine(Path.GetTempPath(), "no-such-folder"));
-        Application.logMessageReceived -= log;
+        var errors = Exam.Errors(() => GameController.OpenDirectory(Path.Combine(Path.GetTempPath(), "no-such-folder")));
         Assert.StartsWith("No Directory: ", errors.Single());
     }
 }

@@ -3,11 +3,6 @@ using Xunit;
 
 public class TweenTests
 {
-    static void near(Vector3 expected, Vector3 actual)
-    {
-        Assert.True((expected - actual).magnitude < 1e-3f, expected + " != " + actual);
-    }
-
     [Fact]
     public void Basics_MovesBothCubesThereAndBackForEver()
     {
@@ -19,15 +14,15 @@ public class TweenTests
         basics.cubeA = a;
         basics.cubeB = b;
         Application.RunFrames(30);
-        near(new Vector3(0, 1, 0), a.position);
+        Exam.Near(new Vector3(0, 1, 0), a.position);
         Application.RunFrames(30);
-        near(new Vector3(-1, 2, 0), a.position);
-        near(new Vector3(-2, 2, 3), b.position);
+        Exam.Near(new Vector3(-1, 2, 0), a.position);
+        Exam.Near(new Vector3(-2, 2, 3), b.position);
         Application.RunFrames(60);
-        near(new Vector3(1, 0, 0), a.position);
-        near(new Vector3(0, 0, 3), b.position);
+        Exam.Near(new Vector3(1, 0, 0), a.position);
+        Exam.Near(new Vector3(0, 0, 3), b.position);
         Application.RunFrames(300);
-        near(new Vector3(-1, 2, 0), a.position);
+        Exam.Near(new Vector3(-1, 2, 0), a.position);
         foreach (var t in new[] { a, b, basics.transform })
             Object.Destroy(t.gameObject);
     }
@@ -39,23 +34,23 @@ public class TweenTests
         var sequences = new GameObject("sequences").AddComponent<Sequences>();
         sequences.target = target;
         Application.RunFrames(60);
-        near(new Vector3(2, 2, 0), target.position);
-        near(new Vector3(0, 135, 0), target.eulerAngles);
-        near(Vector3.one, target.localScale);
+        Exam.Near(new Vector3(2, 2, 0), target.position);
+        Exam.Near(new Vector3(0, 135, 0), target.eulerAngles);
+        Exam.Near(Vector3.one, target.localScale);
         Application.RunFrames(60);
-        near(new Vector3(4, 2, 0), target.position);
-        near(new Vector3(1, 0.2f, 1), target.localScale);
+        Exam.Near(new Vector3(4, 2, 0), target.position);
+        Exam.Near(new Vector3(1, 0.2f, 1), target.localScale);
         Application.RunFrames(60);
-        near(new Vector3(2, 2, 0), target.position);
-        near(Vector3.one, target.localScale);
+        Exam.Near(new Vector3(2, 2, 0), target.position);
+        Exam.Near(Vector3.one, target.localScale);
         Application.RunFrames(60);
-        near(Vector3.zero, target.position);
-        near(Vector3.zero, target.eulerAngles);
+        Exam.Near(Vector3.zero, target.position);
+        Exam.Near(Vector3.zero, target.eulerAngles);
         Application.RunFrames(240);
-        near(Vector3.zero, target.position);
+        Exam.Near(Vector3.zero, target.position);
         Application.RunFrames(60);
-        near(Vector3.zero, target.position);
-        near(Vector3.one, target.localScale);
+        Exam.Near(Vector3.zero, target.position);
+        Exam.Near(Vector3.one, target.localScale);
         Object.Destroy(target.gameObject);
         Object.Destroy(sequences.gameObject);
     }

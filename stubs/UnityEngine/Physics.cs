@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine's physics (Unity is not rebuilt): rays against the box colliders
 // of active objects, taken as axis-aligned boxes.
 using System;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -44,14 +45,14 @@ namespace UnityEngine
         {
             hitInfo = new RaycastHit();
             float best = maxDistance;
+            if (ray.direction == Vector3.zero)
+                return false;
             foreach (var go in Engine.s_objects)
             {
                 if (!go.activeInHierarchy || (layerMask & 1 << go.layer) == 0)
                     continue;
-                foreach (var box in go.m_components.ConvertAll(c => c as BoxCollider))
+                foreach (var box in go.m_components.OfType<BoxCollider>())
                 {
-                    if (box == null || ray.direction == Vector3.zero)
-                        continue;
                     var t = go.transform;
                     Vector3 c = t.TransformPoint(box.center), half = Vector3.Scale(box.size, t.lossyScale) * 0.5f;
                     float near = 0, far = best;
@@ -70,7 +71,7 @@ namespace UnityEngine
                         if (t0 > near) { near = t0; axis = i; }
                         far = Math.Min(far, t1);
                     }
-                    if (near > far || near > best || hitInfo.collider != null && near == best)
+                    if (near > far || hitInfo.collider != null && near == best)
                         continue;
                     var normal = Vector3.zero;
                     if (axis >= 0)
