@@ -87,6 +87,8 @@ public class ControllerTests
             ev.OnEnter.AddListener(() => calls.Add("enter"));
             ev.OnClick.AddListener(() => calls.Add("click"));
             ev.OnLeave.AddListener(() => calls.Add("leave"));
+            ev.gameObject.SetActive(false);
+            ev.gameObject.SetActive(true);
             Application.RunFrames(1);
             Assert.Empty(calls);
             Application.RunFrames(4);

@@ -109,6 +109,17 @@ public class ExamRunTests
         }
     }
 
+    [Fact]
+    public void CaptureCamera_ReadsARectWithAnOffsetFromTheCameraImage()
+    {
+        using (var exam = new Exam(""))
+        {
+            var shot = exam.scene.root.transform.Find("Camera").GetComponent<screenShot>();
+            var photo = shot.CaptureCamera(shot.ne, new Rect(10, 10, 32, 24), Path.GetTempFileName());
+            Assert.Equal(shot.ne.backgroundColor, photo.GetPixel(31, 23));
+        }
+    }
+
     /// <summary>
     /// Two answers right and one wrong, submit, open the results folder, then Quit: the run
     /// ends at the frame of the click.

@@ -96,6 +96,16 @@ public class InputTests
             Assert.Equal("stick\0".Length + 4 + 8, packet.Length);
             remote.Update(packet);
             Assert.Equal(new float[] { 0, 0, 7, 0 }, remote.GetDatas("stick"));
+            driver.Init(Exam.Script("stick 1 0 7 0 5"));
+            driver.TryUpdate(0);
+            remote.Update(server.Update());
+            Assert.Equal(new float[] { 1, 0, 7, 0, 5 }, remote.GetDatas("stick"));
+            driver.Init(Exam.Script("stick 2"));
+            driver.TryUpdate(0);
+            remote.Update(server.Update());
+            Assert.Equal(new float[] { 2, 0, 7, 0, 5 }, remote.GetDatas("stick"));
+            driver.Init(Exam.Script(""));
+            Assert.Empty(server.Update());
         }
     }
 

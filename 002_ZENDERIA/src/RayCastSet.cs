@@ -13,7 +13,7 @@ public class RayCastSet : SynchronizeBehavior
         //检测扳机是否释放
         if (Input.ButtonState(0) == VirtualInput.ButtonGroup.State.REALESED)
         {
-            if (Physics.Raycast(ray, out rayhit, 100, ~LayerMask.NameToLayer("UI")))
+            if (Physics.Raycast(ray, out rayhit, 100, 1 << LayerMask.NameToLayer("UI")))
             {
                 //判断是否是Toggle
                 if (rayhit.collider.gameObject.GetComponent<Toggle>())

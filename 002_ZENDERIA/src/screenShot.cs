@@ -21,13 +21,13 @@ public class screenShot : SynchronizeBehavior
         {
             Directory.CreateDirectory(path);
         }
-        CaptureCamera(ne, eee, path + "/" + file);
+        Destroy(CaptureCamera(ne, eee, path + "/" + file));
     }
 
     public Texture2D CaptureCamera(Camera camera, Rect rect, string tu_file)
     {
         // 创建一个RenderTexture对象  
-        RenderTexture rt = new RenderTexture((int)rect.width, (int)rect.height, 0);
+        RenderTexture rt = new RenderTexture((int)(rect.x + rect.width), (int)(rect.y + rect.height), 0);
         // 临时设置相关相机的targetTexture为rt, 并手动渲染相关相机  
         camera.targetTexture = rt;
         camera.Render();

@@ -168,6 +168,8 @@ namespace ZENDERIA
                 m_lineRenderer.material.color = Color.green;
                 m_lineRenderer.material.SetColor("_EmissionColor", Color.green);
                 endPoint = transform.position + transform.forward * 1000f;
+                if (m_lastHit != null && onLeaveObj != null) onLeaveObj(m_lastHit);
+                m_lastHit = null;
             }
             m_lineRenderer.SetPosition(0, transform.position);
             m_lineRenderer.SetPosition(1, endPoint);

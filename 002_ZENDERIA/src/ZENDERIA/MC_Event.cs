@@ -36,7 +36,9 @@ namespace ZENDERIA
         }
         private void OnDisable()
         {
-
+            m_controller.onClickObj -= handle_clickObj;
+            m_controller.onEnterObj -= handle_enterObj;
+            m_controller.onLeaveObj -= handle_leaveObj;
         }
 
         void handle_enterObj(GameObject obj)

@@ -14,19 +14,20 @@ namespace ZENDERIA{
 			public const string DD_6DOFTRACKERACCINPUTNAME = "6dof_trackeracc";
 
 
-			[DllImport("kernel32.dll")]private static extern int LoadLibrary([MarshalAs(UnmanagedType.LPStr)]string szLibName);
-            [DllImport("kernel32.dll")]private static extern IntPtr GetProcAddress(Int32 hModule, [MarshalAs(UnmanagedType.LPStr)]string szFuncName);
-            [DllImport("kernel32.dll")]private static extern bool FreeLibrary(Int32 hModule);
+			[DllImport("kernel32.dll")]private static extern IntPtr LoadLibrary([MarshalAs(UnmanagedType.LPStr)]string szLibName);
+            [DllImport("kernel32.dll")]private static extern IntPtr GetProcAddress(IntPtr hModule, [MarshalAs(UnmanagedType.LPStr)]string szFuncName);
+            [DllImport("kernel32.dll")]private static extern bool FreeLibrary(IntPtr hModule);
 
             public static DeviceDriverCSharp CreateDeviceDriverFromFile(string path , string opt){
 				if(path != null && path.Length > 0){
 					DeviceModule dm = load_module(path);
-					if(dm.hModule != 0){
+					if(dm.hModule != IntPtr.Zero){
 						IntPtr st_opt = Marshal.StringToHGlobalAnsi(opt);
 						int ret = dm.initFunc(st_opt);
 						Marshal.FreeHGlobal(st_opt);
 						if(ret == 0)
 							return new DeviceDriverCSharp(dm);
+						FreeLibrary(dm.hModule);
 
 					}
 				}
@@ -91,7 +92,7 @@ namespace ZENDERIA{
 				if(m_dm.Valid){
 					m_dm.releaseFunc();
 					FreeLibrary(m_dm.hModule);
-					m_dm.hModule = 0;
+					m_dm.hModule = IntPtr.Zero;
 				}
 			}
 
@@ -102,14 +103,14 @@ namespace ZENDERIA{
 			}
 
 			private static DeviceModule load_module(string _szLibName){
-		        Int32 _hModule;
+		        IntPtr _hModule;
 
 		        DeviceModule dm;
 		        dm = new DeviceModule();
 
 		        _hModule = LoadLibrary(_szLibName);
 		        
-		        if (_hModule != 0){
+		        if (_hModule != IntPtr.Zero){
 
 					IntPtr funcPointer = System.IntPtr.Zero;
 		            
@@ -192,8 +193,8 @@ namespace ZENDERIA{
 						}
 					}
 					else{							
-						for(int i = 0 ; i < m_oldChannel ; i++)
-							if(curDatas[i] != m_oldDatas[i])
+						for(int i = 0 ; i < curChannel ; i++)
+							if(i >= m_oldChannel || curDatas[i] != m_oldDatas[i])
 								changeChannel.Add(i);
 					}
 					m_oldDatas = curDatas;

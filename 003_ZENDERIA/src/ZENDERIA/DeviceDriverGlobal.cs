@@ -17,23 +17,23 @@ namespace ZENDERIA{
 			public static IDeviceDriver s_globalDevice = null;
 
 			[DllImport("kernel32.dll")]
-			private static extern Int32 LoadLibrary([MarshalAs(UnmanagedType.LPStr)]string szLibName);
+			private static extern IntPtr LoadLibrary([MarshalAs(UnmanagedType.LPStr)]string szLibName);
 
 			[DllImport("kernel32.dll")]
-			private static extern IntPtr GetProcAddress(Int32 hModule, [MarshalAs(UnmanagedType.LPStr)]string szFuncName);
+			private static extern IntPtr GetProcAddress(IntPtr hModule, [MarshalAs(UnmanagedType.LPStr)]string szFuncName);
 
 			[DllImport("kernel32.dll")]
-			private static extern bool FreeLibrary(Int32 hModule);
+			private static extern bool FreeLibrary(IntPtr hModule);
 			
 			public static IDeviceDriver CreateDriverFromFile(string path){
-				Int32 _hModule;
+				IntPtr _hModule;
 
 		        DeviceModule dm;
 		        dm = new DeviceModule();
 
 		        _hModule = LoadLibrary(path);
 		        
-		        if (_hModule != 0){
+		        if (_hModule != IntPtr.Zero){
 
 					IntPtr funcPointer = System.IntPtr.Zero;
 		            
@@ -95,7 +95,7 @@ namespace ZENDERIA{
 		            if (m_dm.Valid){
 		                m_dm.releaseFunc();
 		                DeviceDriverGlobal.FreeLibrary(m_dm.hModule);
-		                m_dm.hModule = 0;
+		                m_dm.hModule = IntPtr.Zero;
 		            }
 		        }
 

@@ -16,29 +16,40 @@ namespace ZENDERIA
         public static void ListenEvent(string name, EventCallback _cb)
         {
             // Duplicates are allowed, so a callback added twice runs twice.
-            var li = _safe_find_cbs(name);
-            li.Add(_cb);
+            lock (s_dicCallbacks)
+            {
+                var li = _safe_find_cbs(name);
+                li.Add(_cb);
+            }
         }
 
         public static void IgnoreEvent(string name, EventCallback _cb)
         {
-            var li = _safe_find_cbs(name);
-            // List.Remove drops only the first matching registration.
-            li.Remove(_cb);
+            // The finalizer of an EventHandle calls this on its own thread, so the lists are
+            // only touched under the lock.
+            lock (s_dicCallbacks)
+            {
+                var li = _safe_find_cbs(name);
+                // List.Remove drops only the first matching registration.
+                li.Remove(_cb);
+            }
         }
 
         public static void BroadcastEvent(string name, object sender, object msg)
         {
-            var li = _safe_find_cbs(name);
-            int i = 0;
-            // The index only advances when a callback is kept, so a removal does not skip the next
-            // one.
-            while (i < li.Count)
+            lock (s_dicCallbacks)
             {
-                if (li[i](sender, msg))
-                    i++;
-                else
-                    li.RemoveAt(i);
+                var li = _safe_find_cbs(name);
+                int i = 0;
+                // The index only advances when a callback is kept, so a removal does not skip the next
+                // one.
+                while (i < li.Count)
+                {
+                    if (li[i](sender, msg))
+                        i++;
+                    else
+                        li.RemoveAt(i);
+                }
             }
         }
 

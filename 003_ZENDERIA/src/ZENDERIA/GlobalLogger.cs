@@ -99,8 +99,10 @@ public class FileLogger : Logger
 
     ~FileLogger()
     {
-        m_writer.Close();
-        m_stream.Close();
+        if (m_writer != null)
+            m_writer.Close();
+        if (m_stream != null)
+            m_stream.Close();
     }
 
     protected override void log_msg(string msg)

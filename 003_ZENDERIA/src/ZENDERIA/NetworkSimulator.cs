@@ -53,10 +53,12 @@ namespace ZENDERIA{
 						if(random > m_lossRate){
 							switch(di.dpt){
 							case DataProcessType.Input:
-								OnRecvData(di.data , di.len);
+								if(OnRecvData != null)
+									OnRecvData(di.data , di.len);
 								break;
 							case DataProcessType.Output:
-								OnSendData(di.data , di.len);
+								if(OnSendData != null)
+									OnSendData(di.data , di.len);
 								break;
 							}
 						}

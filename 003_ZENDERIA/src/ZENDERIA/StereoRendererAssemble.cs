@@ -14,7 +14,7 @@ namespace ZENDERIA{
             m_entireTexs = new RenderTexture[2];
             for (int i = 0; i < 2 ; i++)
             {
-                m_entireTexs[i] = new RenderTexture(clusterWidth, clusterHeight, 0);
+                m_entireTexs[i] = new RenderTexture(clusterWidth, clusterHeight, 0, format);
                 m_entireTexs[i].Create();
             }
 

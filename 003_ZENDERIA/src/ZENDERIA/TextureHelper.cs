@@ -21,6 +21,7 @@ namespace ZENDERIA{
 				writer.Close();
 				file.Close();
 				RenderTexture.active = _oldRT;
+				Object.Destroy(png);
 			}
 		}
 	}

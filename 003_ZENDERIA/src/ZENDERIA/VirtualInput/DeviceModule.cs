@@ -17,7 +17,7 @@ namespace ZENDERIA.VirtualInput
         [UnmanagedFunctionPointer(CallingConvention.Cdecl)] public delegate IntPtr GetIndexInputFunc(int index);
         [UnmanagedFunctionPointer(CallingConvention.Cdecl)] public delegate IntPtr GetIndexInputName(int index);
 
-        public Int32 hModule;
+        public IntPtr hModule;
         public InitFunc initFunc;
         public ReleaseFunc releaseFunc;
         public UpdateFunc updateFunc;
@@ -29,7 +29,7 @@ namespace ZENDERIA.VirtualInput
 
         public bool Valid
         {
-            get { return hModule != 0; }
+            get { return hModule != IntPtr.Zero; }
         }
     }
 
