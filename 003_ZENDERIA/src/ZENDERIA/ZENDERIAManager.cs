@@ -32,6 +32,7 @@ namespace ZENDERIA
             if (m_driver.Init(deviceDriverOption) != 0)
             {
                 Debug.LogError("无法加载设备驱动 " + deviceDriverModule);
+                m_driver.Dispose();
                 m_driver = null;
                 return;
             }
