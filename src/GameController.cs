@@ -34,7 +34,7 @@ public class GameController : SynchronizeBehavior
     //学生作答
     private string my_answer;
 
-    private bool IsTure;
+    private bool IsRight;
 
     int index = 1;
     protected   override void Init()
@@ -105,7 +105,7 @@ public class GameController : SynchronizeBehavior
     //交卷
     public void GoOnBtnOnClick()
     {
-        int WucCount = 0;
+        int rightCount = 0;
         float score = 0;
         float ScoreValue = 100f / (content.childCount - 1);
         for (int i = 1; i < content.childCount; i++)
@@ -113,7 +113,7 @@ public class GameController : SynchronizeBehavior
             if (!content.GetChild(i).GetComponent<Cell>().IsAnswer)
             {
                 GoOnErrorText.SetActive(true);
-                Invoke("AAA", 2.0f);
+                Invoke("HideGoOnErrorText", 2.0f);
                 return;
             }
             else
@@ -121,11 +121,11 @@ public class GameController : SynchronizeBehavior
                 if (content.GetChild(i).GetComponent<Cell>().gotit)
                 {
                     score = score + ScoreValue;
-                    WucCount++;
+                    rightCount++;
                 }
             }
         }
-        if (WucCount == content.childCount - 1)
+        if (rightCount == content.childCount - 1)
         {
             score = 100f;
         }
@@ -164,7 +164,7 @@ public class GameController : SynchronizeBehavior
     /// <summary>
     ///  隐藏未答完提示
     /// </summary>
-    void AAA()
+    void HideGoOnErrorText()
     {
         GoOnErrorText.SetActive(false);
     }
@@ -179,17 +179,17 @@ public class GameController : SynchronizeBehavior
     public void CSVInit(int score)
     {
         string path = Path.Combine(local_path,StudentInfo.Name+"_"+StudentInfo.Num+"_"+System.DateTime.Now.Year+"年"+System.DateTime.Now.Month+"月"+System.DateTime.Now.Day+"日"+System.DateTime.Now.Hour+"时"+System.DateTime.Now.Minute+"分"+System.DateTime.Now.Second+"秒"+".csv");
-        bool isExit;
+        bool isExist;
         //如果文件不存在
         if (!File.Exists(path))
         {
-            isExit = false;
+            isExist = false;
         }
         else
         {
-            isExit = true;
+            isExist = true;
         }
-        StreamWriter streamWriter = new StreamWriter(path, isExit, System.Text.Encoding.UTF8);
+        StreamWriter streamWriter = new StreamWriter(path, isExist, System.Text.Encoding.UTF8);
         //写入信息
         streamWriter.Write("考生姓名,");
         streamWriter.Write(StudentInfo.Name + "\r\n");
@@ -206,14 +206,14 @@ public class GameController : SynchronizeBehavior
         {
             answer = content.GetChild(i).GetComponent<Cell>().TrueAnswer;
             my_answer = content.GetChild(i).GetComponent<Cell>().myAnswer;
-            IsTure = content.GetChild(i).GetComponent<Cell>().gotit;
+            IsRight = content.GetChild(i).GetComponent<Cell>().gotit;
 
-            string IsTure1 = IsTure ? "正确" : "错误";
+            string IsRightText = IsRight ? "正确" : "错误";
 
             streamWriter.Write(i + ",");
             streamWriter.Write(my_answer + ",");
             streamWriter.Write(answer + ",");
-            streamWriter.Write(IsTure1 + "\r\n");
+            streamWriter.Write(IsRightText + "\r\n");
         }
         streamWriter.Flush();
         streamWriter.Close();

@@ -8,14 +8,14 @@ public class LoadCSV : SynchronizeBehavior
 {
     public GameObject CellPre;
     public Transform content;
-    private string[][] Array;
+    private string[][] rows;
     protected override void Init()
     {
         //读取文件
         string[] read_lines = File.ReadAllText(Path.GetTempPath() + "csvOpt.csv").Replace("\r\n", "\n").Split('\n');
-        Array = new string[read_lines.Length - 1][];
+        rows = new string[read_lines.Length - 1][];
         //生成题目数量
-        GameController.Count = Array.Length - 2;
+        GameController.Count = rows.Length - 2;
 
         //学生信息
         string[] stu = read_lines[0].Split(',');
@@ -25,29 +25,29 @@ public class LoadCSV : SynchronizeBehavior
         //生成题目
         for (int i = 2; i < read_lines.Length - 1; i++)
         {
-            Array[i - 2] = read_lines[i].Split(',');
+            rows[i - 2] = read_lines[i].Split(',');
             int indexNum = i - 1;
             //题目
-            string question = Array[i - 2][0];
+            string question = rows[i - 2][0];
             //A答案
-            string A = Array[i - 2][1];
+            string A = rows[i - 2][1];
             //B
-            string B = Array[i - 2][2];
+            string B = rows[i - 2][2];
             //C
-            string C = Array[i - 2][3];
+            string C = rows[i - 2][3];
             //D
-            string D = Array[i - 2][4];
+            string D = rows[i - 2][4];
             //正确答案
-            string TrueWer = Array[i - 2][5];
-            GameObject Cell = Instantiate(CellPre, content, false);
+            string TrueAnswer = rows[i - 2][5];
+            GameObject cellObject = Instantiate(CellPre, content, false);
 
             //显示第一道题
             if (indexNum == 1)
             {
-                Cell.SetActive(true);
+                cellObject.SetActive(true);
             }
             //生成题目
-            Cell cell = Cell.GetComponent<Cell>();
+            Cell cell = cellObject.GetComponent<Cell>();
             cell.question_text.text = indexNum + "、" + question;
             
             cell.A_text.text = A;
@@ -58,7 +58,7 @@ public class LoadCSV : SynchronizeBehavior
             
             cell.D_text.text = D;
 
-            cell.TrueAnswer = TrueWer;
+            cell.TrueAnswer = TrueAnswer;
         }
 
     }
