@@ -141,7 +141,7 @@ namespace Utility
             int len = System.Text.Encoding.ASCII.GetByteCount(str);
             byte[] b = new byte[len + 1];
             Array.Copy(System.Text.Encoding.ASCII.GetBytes(str), b, len);
-            b[len] = (byte)0;
+            b[len] = 0;
             return StreamIn(b);
         }
 
@@ -251,12 +251,12 @@ namespace Utility
         /// </summary>
         public ByteStream StreamOut(ref Vector3 v3)
         {
-            byte[] his = null;
-            if (TryStreamOut(out his, 12))
+            byte[] bytes = null;
+            if (TryStreamOut(out bytes, 12))
             {
-                v3.x = BitConverter.ToSingle(his, 0);
-                v3.y = BitConverter.ToSingle(his, 4);
-                v3.z = BitConverter.ToSingle(his, 8);
+                v3.x = BitConverter.ToSingle(bytes, 0);
+                v3.y = BitConverter.ToSingle(bytes, 4);
+                v3.z = BitConverter.ToSingle(bytes, 8);
             }
             return this;
         }

@@ -74,7 +74,7 @@ namespace ZENDERIA
                 {
                     // 显示并旋转
                     m_joystickIndicator.SetActive(true);
-                    zControllerAngle = Mathf.Atan2(zControllerAxis.y, -zControllerAxis.x) * 180.0f / Mathf.PI; // 求y/(-x)的反正切，得到箭头方向
+                    zControllerAngle = Mathf.Atan2(zControllerAxis.y, -zControllerAxis.x) * Mathf.Rad2Deg; // 求y/(-x)的反正切，得到箭头方向
                     m_joystickIndicator.transform.localEulerAngles = new Vector3(-90, zControllerAngle - 90, 180);
                 }
             }

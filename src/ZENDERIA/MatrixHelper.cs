@@ -18,7 +18,6 @@ namespace ZENDERIA
 
         public static Matrix4x4 Rotate(Vector3 rot)
         {
-            Matrix4x4 mat = Matrix4x4.identity;
             // Angles are in degrees and applied as Y * X * Z. For column vectors a point turns
             // about Z first, then X, then Y.
             return rotate_axis(rot.y, 1) * rotate_axis(rot.x, 0) * rotate_axis(rot.z, 2);

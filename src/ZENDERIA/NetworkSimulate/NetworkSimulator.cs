@@ -33,7 +33,7 @@ namespace ZENDERIA{
 			/// <param name="delay">IDelayGenerator.</param>
 			public NetworkSimulator( float lossRate , IDelayGenerator delay ){
 				m_lossRate = lossRate;
-				m_delayGentor = delay;
+				m_delayGenerator = delay;
 				m_timeGeter = new IClockTimeGeter();
 			}
 
@@ -78,7 +78,7 @@ namespace ZENDERIA{
 					Array.Copy(_data , data , _len);
 					m_DataProcessList.Add( new DataInfo(){
 							dpt = DataProcessType.Output ,
-							time = m_timeGeter.GetTime() + (uint)(m_delayGentor.GetDelay() * 1000.0f),
+							time = m_timeGeter.GetTime() + (uint)(m_delayGenerator.GetDelay() * 1000.0f),
 							data = data,
 							len = _len,
 					} );
@@ -95,7 +95,7 @@ namespace ZENDERIA{
 					Array.Copy(_data , data , _len);
 					m_DataProcessList.Add( new DataInfo(){
 							dpt = DataProcessType.Input ,
-							time = m_timeGeter.GetTime() + (uint)(m_delayGentor.GetDelay() * 1000.0f),
+							time = m_timeGeter.GetTime() + (uint)(m_delayGenerator.GetDelay() * 1000.0f),
 							data = data ,
 							len = _len
 					} );
@@ -103,7 +103,7 @@ namespace ZENDERIA{
 			}
 
 			private float m_lossRate; 
-			private IDelayGenerator m_delayGentor;
+			private IDelayGenerator m_delayGenerator;
 			private ITimeGeter m_timeGeter;
 			private System.Random m_random = new System.Random();
 		}

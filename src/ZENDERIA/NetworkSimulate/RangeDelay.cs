@@ -16,8 +16,7 @@ namespace ZENDERIA{
 
 			public float GetDelay(){
 				float random = (float)s_random.NextDouble();
-				float delay = Mathf.Lerp( m_minDelay , m_maxDelay , random);
-				return delay;
+				return Mathf.Lerp( m_minDelay , m_maxDelay , random);
 			}
 			private static readonly System.Random s_random = new System.Random();
 			private float m_minDelay,m_maxDelay;

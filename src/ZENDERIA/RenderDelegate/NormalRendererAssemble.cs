@@ -3,10 +3,6 @@ using UnityEngine;
 
 namespace ZENDERIA{
 	namespace RenderDelegate{
-	using System;
-    using UnityEngine;
-
-    
     /// <summary>
     /// 常规的Renderer构造器
     /// 即按位置切分好的window

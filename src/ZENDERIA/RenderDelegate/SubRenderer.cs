@@ -2,10 +2,6 @@ using UnityEngine;
 
 namespace ZENDERIA{
 	namespace RenderDelegate{
-
-
-    using UnityEngine;
-
     /// <summary>
     /// 子渲染器
     /// 多窗口模式下把场景画面切片到不同的Window中，该类持有一个RenderTexture

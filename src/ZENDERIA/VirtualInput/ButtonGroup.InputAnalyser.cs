@@ -28,12 +28,12 @@ namespace ZENDERIA{
 						m_states = new State[curDatas.Length];
 					}
 					else if(curDatas.Length > m_dataBuf.Length){
-						float[] old = new float[curDatas.Length];
-						State[] s = new State[curDatas.Length];
-						Array.Copy( m_dataBuf , old , m_dataBuf.Length);
-						Array.Copy( m_states , s , m_states.Length);
-						m_dataBuf = old;
-						m_states = s;
+						float[] buf = new float[curDatas.Length];
+						State[] states = new State[curDatas.Length];
+						Array.Copy( m_dataBuf , buf , m_dataBuf.Length);
+						Array.Copy( m_states , states , m_states.Length);
+						m_dataBuf = buf;
+						m_states = states;
 					}
 
 					for(int i = 0 ; i < curDatas.Length ; i++){

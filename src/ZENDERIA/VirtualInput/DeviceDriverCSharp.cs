@@ -75,8 +75,7 @@ namespace ZENDERIA{
 			public string InputName(int index){
 				IntPtr ptr = m_dm.getIndexInputNameFunc( index );
 				if(ptr != IntPtr.Zero){
-					string name = Marshal.PtrToStringAnsi(ptr);
-					return name;
+					return Marshal.PtrToStringAnsi(ptr);
 				}
 				return null;
 			}
@@ -226,23 +225,23 @@ namespace ZENDERIA{
 		public partial class DeviceDriverRemote : INamedDataOutputer<float>{
 
 			public void Update(byte[] data){
-				ByteStream bs = new ByteStream(data , data.Length , (int)data.Length , 0);
+				ByteStream bs = new ByteStream(data , data.Length , data.Length , 0);
 				while(bs.readLeft > 0){
 					string inputName = bs.ReadString();
-					int change_channel = bs.ReadInt32();
-					if(change_channel < 0 || change_channel > bs.readLeft / (sizeof(int) + sizeof(float)))
+					int changeCount = bs.ReadInt32();
+					if(changeCount < 0 || changeCount > bs.readLeft / (sizeof(int) + sizeof(float)))
 						return;
 					if(!m_datasDic.ContainsKey(inputName)){
 						m_datasDic.Add(inputName , null);
 					}
-					int changeChannel = -1;
+					int channel = -1;
 					float value = 0;
-					for(int i = 0 ; i < change_channel ; i++){
-						bs.StreamOut(ref changeChannel).StreamOut(ref value);
-						if(changeChannel < 0 || changeChannel == int.MaxValue)
+					for(int i = 0 ; i < changeCount ; i++){
+						bs.StreamOut(ref channel).StreamOut(ref value);
+						if(channel < 0 || channel == int.MaxValue)
 							continue;
 
-						m_datasDic[inputName] = _safe_set(m_datasDic[inputName] , changeChannel , value);
+						m_datasDic[inputName] = _safe_set(m_datasDic[inputName] , channel , value);
 					}
 				}
 

@@ -24,8 +24,7 @@ namespace ZENDERIA{
 			/// <param name="id">index</param>
 			public Vector2 JoyStickValue(int id){
 				if(id < m_stickCount){
-					Vector2 value = new Vector2(m_datas[id*2] , m_datas[id*2 + 1]);
-					return value;
+					return new Vector2(m_datas[id*2] , m_datas[id*2 + 1]);
 				}
 				return Vector2.zero;
 			}
